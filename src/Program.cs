@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using System.Globalization;
+using Console.Shared;
 
 namespace DataLogBrowser
 {
@@ -17,19 +19,45 @@ namespace DataLogBrowser
         [STAThread]
         static void Main()
         {
-            // The control handle stays -1 when no SysFile entry is configured; later code checks
-            // for -1 before using it.
-            InitRDBVar();
-            using (frmMain main = new frmMain())
+            // Make sure that the application thread use InvariantCulture instead of the computer culture.
+            System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            // Unhandled UI thread exceptions are rethrown instead of showing the default dialog,
+            // so the minidumper below can catch them.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+
+            ConsoleNativeUtil.MiniDumper2_Init(System.Windows.Forms.Application.ExecutablePath, false,
+                ConsoleNativeUtil.MINIDUMP_TYPE.MiniDumpNormal);
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            ConsoleAppHelper.SetGUILanguage();
+
+            // Connects to the runtime database on the local node; a failed connection does not
+            // stop the viewer, only the handle lookup and the disconnect are skipped.
+            bool bIsRDBConnect = (RDB.RDBConnect(".") == RDB_Const.RDB_OK);
+
+            if(bIsRDBConnect == true)
+            {
+                short sOutLen = -1;
+                // On failure the handle keeps its initial value of -1, so later users must check
+                // it before use.
+                RDB.RDBGetHandle("CRS_CONTROL", "dE", ref sOutLen, ref s_iCRSControlHandle);
+            }
+            else
+            {
+                // The control handle stays -1 when no SysFile entry is configured; later code checks
+                // for -1 before using it.
+                InitRDBVar();
+            }
+
+            using (frmMain frmMain = new frmMain())
             {
                 // Init returns false when another instance already owns the mailslot or settings
                 // fail to load; then the form is never run.
-                if (main.Init())
+                if(frmMain.Init() == true)
                 {
-                    Application.EnableVisualStyles();
-                    Application.SetCompatibleTextRenderingDefault(false);
-
-                    Application.Run(main);
+                    Application.Run(frmMain);
                 }
                 else
                 {
@@ -38,18 +66,23 @@ namespace DataLogBrowser
                     {
                         // The handle is only closed here on the failed-start path; the normal run
                         // path does not close it in this method.
-                        Console.Shared.RDB.RDBClose(s_iCRSControlHandle);
+                        RDB.RDBClose(s_iCRSControlHandle);
                     }
                 }
             }
+
+            // Runs after the main window closes, or when Init fails and no window is shown.
+            if(bIsRDBConnect == true)
+                RDB.RDBDisconnect();
+
         }
 
         static void InitRDBVar()
         {
-            string sSystemPath = Console.Shared.INI.Read("SysFile", string.Empty);
+            string sSystemPath = INI.Read("SysFile", string.Empty);
             if (!string.IsNullOrEmpty(sSystemPath))
             {
-                s_iCRSControlHandle = Console.Shared.RDB.RDBInitialize(sSystemPath);
+                s_iCRSControlHandle = RDB.RDBInitialize(sSystemPath);
             }
         }
     }

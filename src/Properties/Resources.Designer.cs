@@ -374,6 +374,15 @@ namespace DataLogBrowser.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The chart is too small to draw; enlarge the window or the chart panel.
+        /// </summary>
+        public static string ERROR_CHART_TOO_SMALL {
+            get {
+                return ResourceManager.GetString("ERROR_CHART_TOO_SMALL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unable to open file &apos;{0}&apos;.
         /// </summary>
         public static string UNABLE_OPEN_FILE {
