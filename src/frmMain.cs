@@ -238,7 +238,7 @@ namespace DataLogBrowser
             if (formPropertyManager == null || formPropertyManager.IsDisposed)
             {
                 formPropertyManager = new XtraForm();
-                Console.Shared.PropertyManager mgr = new PropertyManager(null);
+                Console.Shared.PropertyManager mgr = new Console.Shared.PropertyManager(null);
 
                 formPropertyManager.LookAndFeel.UseDefaultLookAndFeel = false;
                 formPropertyManager.LookAndFeel.Style = DevExpress.LookAndFeel.LookAndFeelStyle.Skin;
@@ -254,7 +254,7 @@ namespace DataLogBrowser
                 pt.Offset(50, 50);
                 formPropertyManager.Bounds = new System.Drawing.Rectangle(pt, new System.Drawing.Size(720, 480));
 
-                mgr = new PropertyManager(null);
+                mgr = new Console.Shared.PropertyManager(null);
                 mgr.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                 formPropertyManager.Controls.Add(mgr);
                 mgr.Bounds = formPropertyManager.ClientRectangle;
