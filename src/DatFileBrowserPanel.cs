@@ -1936,8 +1936,8 @@ namespace DataLogBrowser
 
     #region ParseDateTimeString
     /// <summary>
-    /// The native parser gives seconds since 1970 UTC and a count of 100 µs units. Example: 12345
-    /// units is 123,450 ticks, or 12.345 ms. The result is converted to local time.
+    /// The native parser gives seconds since 1970 UTC and a count of 100 µs units. Example: 1234
+    /// units is 1,234,000 ticks, or 123.4 ms. The result is converted to local time.
     /// </summary>
     private bool ParseDateTimeString(string sValue, ref DateTime dtValue)
     {
@@ -1949,8 +1949,8 @@ namespace DataLogBrowser
         DateTime aDateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         aDateTime += new System.TimeSpan(0, 0, 0, (int)seconds, 0);
 
-        // Each 100 µs unit is 10 ticks of 100 ns.
-        uint uTicks = x100uS * 10;
+        // Each 100 µs unit is 1,000 ticks of 100 ns.
+        uint uTicks = x100uS * 1000;
         aDateTime = aDateTime.AddTicks(uTicks);
 
         dtValue = aDateTime.ToLocalTime();
