@@ -644,7 +644,7 @@ namespace DataLogBrowser
       if (tns.Length > 0)
       {
         TreeNode tn = tns[0];
-        treeViewDataDir.Nodes.Remove(tn);
+        tn.Remove();
       }
     }
 

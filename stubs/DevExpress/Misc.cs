@@ -1,0 +1,38 @@
+// Stand-in for DevExpress Data and Utils: selection events, summary types, appearance settings.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace DevExpress.Data
+{
+    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+
+    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+
+    public class SelectionChangedEventArgs : EventArgs
+    {
+        public SelectionChangedEventArgs(CollectionChangeAction action, int controllerRow) { Action = action; ControllerRow = controllerRow; }
+        public CollectionChangeAction Action { get; }
+        public int ControllerRow { get; }
+    }
+}
+
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { True, False, Default }
+
+    public class AppearanceOptions
+    {
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBackColor { get; set; }
+    }
+
+    public class AppearanceObject
+    {
+        public Font Font { get; set; }
+        public Color ForeColor { get; set; }
+        public Color BackColor { get; set; }
+        public AppearanceOptions Options { get; } = new AppearanceOptions();
+    }
+}
