@@ -3402,12 +3402,13 @@ namespace DataLogBrowser
       if (1 != iParam) // If the param isn't the time param, then get it from the series...
       {
         PointLineSeriesBase pls = GetSeries(iParam);
-        if (null == pls)
+        // The X param has no series of its own, but it still has to leave the X axis.
+        if ((null == pls) && (iParam != _iParamX))
         {
           return;
         }
-        int iAxisYSeriesRemove = pls.AssignYAxisIndex;
-        string sParamRemove = pls.Title.Text;
+        int iAxisYSeriesRemove = (null != pls) ? pls.AssignYAxisIndex : -1;
+        string sParamRemove = (null != pls) ? pls.Title.Text : "";
 
         // The gridParams isn't always updating the selected elemnet (which demands that we disable it first)
         if (bEnabled)

@@ -302,6 +302,7 @@ namespace DataLogBrowser.Tests
             {
                 app.Write("rdb.txt", "CRS_CONTROL=0\n");
                 app.Write("block1", TestApp.Sample);
+                Directory.CreateDirectory(Path.Combine(app.DataDir, "HoldForReview"));
                 app.Start();
                 TestApp.Call(typeof(frmMain).Assembly.GetType("DataLogBrowser.Program"), "InitRDBVar");
                 TestApp.Call(app.Form, "menuFile_Popup", null, EventArgs.Empty);

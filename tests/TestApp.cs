@@ -136,7 +136,9 @@ namespace DataLogBrowser.Tests
                 {
                     if (f.Modal)
                     {
-                        _messages.Add(f.Text + "|" + String.Join("|", AllText(f)));
+                        // Mono's message box keeps its text in a field of its own, not in a control.
+                        IEnumerable<object> fields = f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(fi => fi.FieldType == typeof(string)).Select(fi => fi.GetValue(f));
+                        _messages.Add(f.Text + "|" + String.Join("|", AllText(f).Concat(fields)));
                         f.DialogResult = DialogResult.Cancel;
                         f.Close();
                     }
@@ -191,7 +193,8 @@ namespace DataLogBrowser.Tests
         {
             Type t = o as Type ?? o.GetType();
             BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | (o is Type ? BindingFlags.Static : BindingFlags.Instance);
-            try { return t.GetMethod(sName, bf).Invoke(o is Type ? null : o, args); }
+            MethodInfo mi = t.GetMethods(bf).First(m => m.Name == sName && m.GetParameters().Length == args.Length);
+            try { return mi.Invoke(o is Type ? null : o, args); }
             catch (TargetInvocationException ex) { throw ex.InnerException; }
         }
 
