@@ -80,17 +80,24 @@ namespace Console.Shared
 
         public void ShowProperties(object obj, object context)
         {
-            _grid.SelectedObject = obj == null ? null : new View(obj);
+            // The object's own descriptor is filtered, so that the grid lists the same properties whenever it refreshes.
+            if (obj != null) TypeDescriptor.AddProvider(new Filter(TypeDescriptor.GetProvider(obj)), obj);
+            _grid.SelectedObject = obj;
+        }
+
+        class Filter : TypeDescriptionProvider
+        {
+            public Filter(TypeDescriptionProvider parent) : base(parent) { }
+            public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance) { return new View(base.GetTypeDescriptor(objectType, instance)); }
         }
 
         class View : CustomTypeDescriptor
         {
-            object _obj;
-            public View(object obj) : base(TypeDescriptor.GetProvider(obj).GetTypeDescriptor(obj)) { _obj = obj; }
+            public View(ICustomTypeDescriptor parent) : base(parent) { }
 
             public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
             {
-                var list = TypeDescriptor.GetProperties(_obj).Cast<PropertyDescriptor>().Where(pd =>
+                var list = base.GetProperties(attributes).Cast<PropertyDescriptor>().Where(pd =>
                 {
                     var a = pd.Attributes.OfType<Attribute>();
                     return a.OfType<DisplayNameLocalizedAttribute>().Any() && a.OfType<ConsoleBrowsableAttribute>().All(b => b.Browsable);
@@ -99,7 +106,6 @@ namespace Console.Shared
             }
 
             public override PropertyDescriptorCollection GetProperties() { return GetProperties(null); }
-            public override object GetPropertyOwner(PropertyDescriptor pd) { return _obj; }
         }
     }
 }
