@@ -96,9 +96,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
+                string sPath = app.StartWithSample();
                 var headers = (Dictionary<string, string>)TestApp.Get<DevExpress.XtraGrid.GridControl>(app.Panel, "gridHeader").DataSource;
                 Assert.Equal("Brake run 7", headers["Test"]);
                 var table = ((System.Data.DataView)app.Params.DataSource).Table;
@@ -133,10 +131,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
+                app.StartWithSample("Speed");
                 Assert.Equal(new[] { "Speed" }, app.Table.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray());
                 PointLineSeries pls = app.Chart.ViewXY.PointLineSeries.Single();
                 Assert.Equal("Speed", pls.Title.Text);
@@ -152,11 +147,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
-                app.Tick("Torque");
+                app.StartWithSample("Speed", "Torque");
                 app.ColumnMenu("Speed");
                 app.Click(app.Panel, "menuCheckAxisX");
                 Assert.Equal("Speed", app.Chart.ViewXY.XAxes[0].Title.Text);
@@ -175,11 +166,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
-                app.Tick("Speed2");
+                app.StartWithSample("Speed", "Speed2");
                 Assert.Equal(2, app.Chart.ViewXY.YAxes.Count);
                 app.ColumnMenu("Speed2");
                 var items = TestApp.Get<DevExpress.XtraBars.BarSubItem>(app.Panel, "menuSubYAxis").LinksPersistInfo.Select(l => l.Item).ToList();
@@ -201,10 +188,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
+                app.StartWithSample("Speed");
                 var axisX = app.Chart.ViewXY.XAxes[0];
                 axisX.SetRange(36000.2, 36000.3);
                 app.Click(app.Panel, "menuResetGraph");
@@ -228,10 +212,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Torque");
+                app.StartWithSample("Torque");
                 Assert.Equal(10, app.Table.RowCount);
                 Assert.Equal(12.7, (double)app.Table.Rows[2].Cells["Torque"].Value, 6);
                 app.Click(app.Panel, "menuShowCursorX");

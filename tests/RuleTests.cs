@@ -79,12 +79,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
-                app.Tick("Torque");
-                app.Tick("Speed2");
+                app.StartWithSample("Speed", "Torque", "Speed2");
                 var menu = TestApp.Get<DevExpress.XtraBars.BarSubItem>(app.Panel, "menuSubYAxis");
                 app.ColumnMenu("Speed2");
                 Assert.Equal(new[] { "Speed" }, menu.LinksPersistInfo.Select(l => l.Item.Caption).ToArray());
@@ -104,11 +99,7 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
-                app.Start();
-                app.Open(sPath);
-                app.Tick("Speed");
-                app.Tick("Torque");
+                app.StartWithSample("Speed", "Torque");
                 app.ColumnMenu("Speed");
                 app.Click(app.Panel, "menuCheckAxisX");
                 app.Tick("Speed", false);

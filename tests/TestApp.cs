@@ -62,6 +62,16 @@ namespace DataLogBrowser.Tests
             return sPath;
         }
 
+        /// <summary>Starts the program, opens the sample as run.dat and ticks the params; gives the file's path.</summary>
+        public string StartWithSample(params string[] asTicked)
+        {
+            string sPath = Write("run.dat", Sample);
+            Start();
+            Open(sPath);
+            foreach (string sParam in asTicked) Tick(sParam);
+            return sPath;
+        }
+
         /// <summary>A data-log file of PLAN.md's format: header lines, PARAMS and UNITS rows, then the rows.</summary>
         public static string DataLog(string[] asHeaders, string[] asParams, string[] asUnits, int nRows, Func<int, int, string> value)
         {
