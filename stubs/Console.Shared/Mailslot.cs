@@ -6,7 +6,7 @@ using System.Text;
 
 namespace Console.Shared
 {
-    public class MailslotHelper : IDisposable
+    public class MailslotHelper
     {
         Socket _socket;
 
@@ -51,12 +51,6 @@ namespace Console.Shared
             sSender = i < 0 ? "" : s.Substring(0, i);
             sText = s.Substring(i + 1);
             return true;
-        }
-
-        public void Dispose()
-        {
-            if (_socket != null) _socket.Close();
-            _socket = null;
         }
     }
 

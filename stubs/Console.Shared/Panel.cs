@@ -33,9 +33,7 @@ namespace Console.Shared
     [AttributeUsage(AttributeTargets.Class)]
     public class ImageAttribute : Attribute
     {
-        public ImageAttribute(Type typeResources, string sKey) { ResourceType = typeResources; Key = sKey; }
-        public Type ResourceType { get; private set; }
-        public string Key { get; private set; }
+        public ImageAttribute(Type typeResources, string sKey) { }
     }
 
     public static class Extensions

@@ -46,9 +46,8 @@ namespace Console.Shared
     [AttributeUsage(AttributeTargets.Property)]
     public class ConsoleBrowsableAttribute : Attribute
     {
-        public ConsoleBrowsableAttribute(bool bBrowsable, bool bAdvanced) { Browsable = bBrowsable; Advanced = bAdvanced; }
+        public ConsoleBrowsableAttribute(bool bBrowsable, bool bAdvanced) { Browsable = bBrowsable; }
         public bool Browsable { get; private set; }
-        public bool Advanced { get; private set; }
     }
 
     // Edits a path through an open-file dialog filtered by the property's FilterStringLocalized.

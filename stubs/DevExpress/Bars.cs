@@ -72,16 +72,13 @@ namespace DevExpress.XtraBars
         protected BarItem(BarManager manager, string caption)
         {
             Caption = caption;
-            Manager = manager;
             manager?.Items.Add(this);
         }
 
         public event ItemClickEventHandler ItemClick;
-        public BarManager Manager { get; set; }
         public string Name { get; set; }
         public int Id { get; set; }
         public object Tag { get; set; }
-        public string Hint { get; set; }
         public BarItemAppearance ItemAppearance { get; } = new BarItemAppearance();
         public BorderStyles Border { get; set; }
 
@@ -150,8 +147,6 @@ namespace DevExpress.XtraBars
     public class BarCheckItem : BarItem
     {
         bool _checked;
-        public BarCheckItem() { }
-        public BarCheckItem(BarManager manager, string caption) : base(manager, caption) { }
 
         // Raised on every change of Checked, also when code sets it.
         public event ItemClickEventHandler CheckedChanged;
@@ -184,9 +179,6 @@ namespace DevExpress.XtraBars
 
     public class BarSubItem : BarItem
     {
-        public BarSubItem() { }
-        public BarSubItem(BarManager manager, string caption) : base(manager, caption) { }
-
         // Raised before the drop-down opens.
         public event EventHandler Popup;
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
@@ -219,7 +211,6 @@ namespace DevExpress.XtraBars
     public class Bar
     {
         public string BarName { get; set; }
-        public string Text { get; set; }
         public int DockCol { get; set; }
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; }
@@ -235,7 +226,6 @@ namespace DevExpress.XtraBars
 
     public class BarManager : Component, ISupportInitialize
     {
-        public BarManager() { }
         public BarManager(IContainer container) { container?.Add(this); }
 
         public List<Bar> Bars { get; } = new List<Bar>();
@@ -277,7 +267,6 @@ namespace DevExpress.XtraBars
     {
         ContextMenuStrip _menu;
 
-        public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
 
         public event CancelEventHandler BeforePopup;
@@ -313,7 +302,6 @@ namespace DevExpress.XtraBars.Ribbon
 {
     public class ApplicationMenu : Component, ISupportInitialize
     {
-        public ApplicationMenu() { }
         public ApplicationMenu(IContainer container) { container?.Add(this); }
         public bool AllowRibbonQATMenu { get; set; }
         public string Name { get; set; }

@@ -13,16 +13,11 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
-    public class XtraUserControl : UserControl
-    {
-        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
-    }
+    public class XtraUserControl : UserControl { }
 
     public static class XtraMessageBox
     {
-        public static DialogResult Show(string text) { return MessageBox.Show(text); }
         public static DialogResult Show(string text, string caption) { return MessageBox.Show(text, caption); }
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return MessageBox.Show(text, caption, buttons); }
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
     }
 
@@ -111,12 +106,6 @@ namespace DevExpress.XtraEditors
             set { base.Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
         }
 
-        public object EditValue
-        {
-            get { return Value; }
-            set { Value = Convert.ToInt32(value); }
-        }
-
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }
@@ -175,8 +164,7 @@ namespace DevExpress.XtraEditors
             Controls.Add(_bar);
         }
 
-        public bool CancelEnabled { get; private set; } = true;
-        public void DisableCancel() { CancelEnabled = false; }
+        public void DisableCancel() { }
 
         public void ShowCenter(Form owner)
         {
@@ -228,6 +216,5 @@ namespace DevExpress.LookAndFeel
     {
         public bool UseDefaultLookAndFeel { get; set; } = true;
         public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
-        public string SkinName { get; set; }
     }
 }

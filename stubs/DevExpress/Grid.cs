@@ -17,15 +17,11 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
-    public class GridSummaryItem
-    {
-        public SummaryItemType SummaryType { get; set; }
-    }
+    public class GridSummaryItem { }
 
     public class GridColumnSummaryItem : GridSummaryItem
     {
-        public GridColumnSummaryItem() { }
-        public GridColumnSummaryItem(SummaryItemType type) { SummaryType = type; }
+        public GridColumnSummaryItem(SummaryItemType type) { }
     }
 
     // Caption on top, then a find box, then the rows of MainView.
@@ -116,7 +112,7 @@ namespace DevExpress.XtraGrid
             int cur = CurrentCellAddress.Y;
             if (hit.Type == DataGridViewHitTestType.Cell && cur >= 0 && hit.RowIndex != cur)
             {
-                var a = new RowAllowEventArgs(cur, true);
+                var a = new RowAllowEventArgs(true);
                 View.RaiseBeforeLeaveRow(a);
                 _blocked = !a.Allow;
             }
@@ -185,7 +181,6 @@ namespace DevExpress.XtraGrid.Columns
         internal int Order { get { return _vi < 0 ? 100000 + (View?.Columns.IndexOf(this) ?? 0) : _vi; } }
 
         public void BestFit() { Fit = true; View?.LayoutChanged(); }
-        public override string ToString() { return Caption; }
     }
 
     public class GridColumnCollection : Collection<GridColumn>
@@ -225,8 +220,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class RowAllowEventArgs : EventArgs
     {
-        public RowAllowEventArgs(int rowHandle, bool allow) { RowHandle = rowHandle; Allow = allow; }
-        public int RowHandle { get; }
+        public RowAllowEventArgs(bool allow) { Allow = allow; }
         public bool Allow { get; set; }
     }
 
@@ -247,8 +241,6 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public GridColumn Column { get; internal set; }
         public bool InColumnPanel { get; internal set; }
-        public bool InRow { get; internal set; }
-        public int RowHandle { get; internal set; } = GridControl.InvalidRowHandle;
     }
 }
 
@@ -394,8 +386,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             var hit = t.HitTest(pt.X, pt.Y);
             if (hit.ColumnIndex >= 0) info.Column = t.Columns[hit.ColumnIndex].Tag as GridColumn;
             info.InColumnPanel = hit.Type == DataGridViewHitTestType.ColumnHeader;
-            info.InRow = hit.Type == DataGridViewHitTestType.Cell;
-            if (info.InRow) info.RowHandle = hit.RowIndex;
             return info;
         }
 

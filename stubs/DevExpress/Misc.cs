@@ -24,15 +24,11 @@ namespace DevExpress.Utils
     public class AppearanceOptions
     {
         public bool UseFont { get; set; }
-        public bool UseForeColor { get; set; }
-        public bool UseBackColor { get; set; }
     }
 
     public class AppearanceObject
     {
         public Font Font { get; set; }
-        public Color ForeColor { get; set; }
-        public Color BackColor { get; set; }
         public AppearanceOptions Options { get; } = new AppearanceOptions();
     }
 }

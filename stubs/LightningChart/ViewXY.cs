@@ -85,8 +85,6 @@ namespace Arction.WinForms.Charting.Views.ViewXY
 
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(double value) { NewValue = value; }
-        public double NewValue { get; }
         // Set by a handler to skip the repaint for this move.
         public bool CancelRendering { get; set; }
     }
@@ -108,7 +106,7 @@ namespace Arction.WinForms.Charting.Views.ViewXY
             {
                 if (x == value) return;
                 x = value;
-                var e = new PositionChangedEventArgs(value);
+                var e = new PositionChangedEventArgs();
                 PositionChanged?.Invoke(this, e);
                 if (!e.CancelRendering) Dirty.Set();
             }
