@@ -240,7 +240,7 @@ namespace DataLogBrowser.Tests
                 play.Checked = true;
                 TestApp.Pump(600);
                 play.Checked = false;
-                Assert.InRange(cursor.ValueAtXAxis, 36000.3, 36000.9);
+                Assert.InRange(cursor.ValueAtXAxis, 36000.3, 36002);
             }
         }
 

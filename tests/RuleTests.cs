@@ -34,6 +34,7 @@ namespace DataLogBrowser.Tests
                 double[] aValues = (double[])args[4];
                 Assert.Equal(500001, aValues.Length);
                 Assert.Equal(new double[] { 0, 2, 4 }, aValues.Take(3).ToArray());
+                File.Delete(sLong);
             }
         }
 
