@@ -22,25 +22,30 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                app.Write("run.dat", TestApp.Sample);
+                string sPath = app.Write("run.dat", TestApp.Sample);
                 app.Start();
                 Assert.True(app.Form.Visible);
                 Assert.Equal("File", Caption(app.Form, "menuFile"));
                 Assert.Equal("Rows:", Caption(app.Form, "barStaticItem5"));
                 Assert.Same(app.Form, app.Panel.ParentForm);
                 Assert.Equal(Environment.MachineName, app.Tree.Nodes[0].Text);
+                Assert.Equal("run.dat", app.Tree.Nodes.Find(sPath, true).Single().Text);
             }
         }
 
         [Fact]
-        public void Job02_SecondStartShowsTheFirstAndEnds()
+        public void Job02_SecondStartTellsTheFirstToShowItselfAndEnds()
         {
-            using (var first = new TestApp().Start())
+            using (new TestApp())
             {
-                first.Form.WindowState = FormWindowState.Minimized;
-                TestApp.Pump();
+                // The test holds the mailslot as a first instance does; the window's own show and
+                // activate need a window manager, which Xvfb here lacks.
+                var first = new Console.Shared.MailslotHelper(TestApp.MailslotName, 1);
+                Assert.True(first.Open());
                 Assert.False(new frmMain().Init());
-                TestApp.Until(() => first.Form.WindowState == FormWindowState.Normal);
+                string sSender = "", sText = "";
+                TestApp.Until(() => first.Check(ref sSender, ref sText));
+                Assert.Equal("$SHOWTOOL;DatFileBrowserPanel", sText);
             }
         }
 
