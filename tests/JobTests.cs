@@ -195,7 +195,11 @@ namespace DataLogBrowser.Tests
             {
                 app.StartWithSample("Speed");
                 var axisX = app.Chart.ViewXY.XAxes[0];
-                axisX.SetRange(36000.2, 36000.3);
+                var r = app.Chart.ViewXY.GetMarginsRect();
+                TestApp.Call(app.Chart, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, (int)(r.Left + r.Width / 2), (int)(r.Top + r.Height / 2), 0));
+                TestApp.Call(app.Chart, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, (int)(r.Left + r.Width * 3 / 4), (int)r.Bottom - 1, 0));
+                Assert.InRange(axisX.Minimum, 36000.44, 36000.46);
+                Assert.InRange(axisX.Maximum, 36000.66, 36000.69);
                 app.Click(app.Panel, "menuResetGraph");
                 Assert.Equal(36000, axisX.Minimum, 6);
                 Assert.Equal(36000.9, axisX.Maximum, 6);

@@ -72,7 +72,7 @@ namespace DataLogBrowser.Tests
             return sPath;
         }
 
-        /// <summary>A data-log file of PLAN.md's format: header lines, PARAMS and UNITS rows, then the rows.</summary>
+        /// <summary>A data-log file: header lines, PARAMS and UNITS rows, then the DATA rows.</summary>
         public static string DataLog(string[] asHeaders, string[] asParams, string[] asUnits, int nRows, Func<int, int, string> value)
         {
             StringBuilder sb = new StringBuilder();

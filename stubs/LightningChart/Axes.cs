@@ -9,7 +9,7 @@ namespace Arction.WinForms.Charting.Axes
 {
     public enum AxisValueType { Number, DateTime }
 
-    public enum YAxesLayout { Layered, Stacked, Segmented }
+    public enum YAxesLayout { Layered, Stacked }
 
     public class GridOptions
     {

@@ -1,4 +1,4 @@
-// Stand-in for the LightningChart chart control: plain GDI+ painting of the XY view's data model.
+// Stand-in for the LightningChart chart control: plain GDI+ painting of the XY view's data model, a movable legend box and zoom by a mouse drag.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Arction.WinForms.Charting.Annotations;
 using Arction.WinForms.Charting.Axes;
+using Arction.WinForms.Charting.LegendBoxes;
 using Arction.WinForms.Charting.SeriesXY;
 using Arction.WinForms.Charting.Titles;
 using Arction.WinForms.Charting.Views.ViewXY;
@@ -25,6 +26,11 @@ namespace Arction.WinForms.Charting
         Views.ViewPie3D.ViewPie3D pie = new Views.ViewPie3D.ViewPie3D();
         int updates;
         LineSeriesCursor drag;
+        // The legend box as last painted, where it was grabbed, and a zoom drag's corners.
+        RectangleF legend;
+        Size? grab;
+        Point? zoom;
+        Point zoomTo;
 
         public LightningChartUltimate()
         {
@@ -144,6 +150,28 @@ namespace Arction.WinForms.Charting
                 using (var pen = new Pen(c.LineStyle.Color, Math.Max(1, c.LineStyle.Width))) g.DrawLine(pen, x, r.Top, x, r.Bottom);
             }
             g.ResetClip();
+            var ls = v.GetAllLineSeries().Where(s => v.YAxes.Contains(s.AxisY)).ToList();
+            var lb = v.LegendBoxes[0];
+            legend = RectangleF.Empty;
+            if (ls.Count > 0)
+            {
+                float lh = Font.GetHeight(g) + 2, lw = ls.Max(s => g.MeasureString(s.Title.Text, Font).Width) + 30;
+                bool custom = lb.Position == LegendBoxPositionXY.Custom;
+                float lx = r.Left + (custom ? lb.Offset.X : 4), ly = r.Top + (custom ? lb.Offset.Y : 4), lht = ls.Count * lh + 6;
+                // Kept inside the control, as the annotations are.
+                legend = new RectangleF(Math.Max(0, Math.Min(Width - lw, lx)), Math.Max(0, Math.Min(Height - lht, ly)), lw, lht);
+                FillArea(g, v.GraphBackground, legend);
+                g.DrawRectangle(Pens.Gray, legend.X, legend.Y, legend.Width, legend.Height);
+                for (int i = 0; i < ls.Count; i++)
+                {
+                    float y = legend.Top + 3 + lh * i + lh / 2;
+                    using (var pen = new Pen(ls[i].LineStyle.Color, 2)) g.DrawLine(pen, legend.Left + 4, y, legend.Left + 20, y);
+                    Draw(g, ls[i].Title.Text, Font, ls[i].LineStyle.Color, legend.Left + 24, y, 0, 0.5f);
+                }
+            }
+            if (zoom is Point z)
+                using (var pen = new Pen(Color.White) { DashStyle = DashStyle.Dash })
+                    g.DrawRectangle(pen, Math.Min(z.X, zoomTo.X), Math.Min(z.Y, zoomTo.Y), Math.Abs(zoomTo.X - z.X), Math.Abs(zoomTo.Y - z.Y));
             foreach (var a in v.Annotations.Where(a => a.Visible && a.Text.Length > 0))
             {
                 var sz = g.MeasureString(a.Text, a.TextStyle.Font) + new SizeF(8, 8);
@@ -222,8 +250,12 @@ namespace Arction.WinForms.Charting
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            drag = e.Button == MouseButtons.Left ? Hit(e.Location) : null;
-            Capture = drag != null;
+            bool left = e.Button == MouseButtons.Left;
+            drag = left ? Hit(e.Location) : null;
+            grab = left && drag == null && legend.Contains(e.Location) ? new Size(e.X - (int)legend.X, e.Y - (int)legend.Y) : (Size?)null;
+            zoom = left && drag == null && grab == null && xy.GetMarginsRect().Contains(e.Location) ? e.Location : (Point?)null;
+            zoomTo = e.Location;
+            Capture = drag != null || grab != null || zoom != null;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -236,6 +268,20 @@ namespace Arction.WinForms.Charting
                 drag.ValueAtXAxis = d;
                 return;
             }
+            if (grab is Size gs)
+            {
+                var r = xy.GetMarginsRect();
+                xy.LegendBoxes[0].Position = LegendBoxPositionXY.Custom;
+                xy.LegendBoxes[0].Offset = new PointIntXY(e.X - gs.Width - (int)r.Left, e.Y - gs.Height - (int)r.Top);
+                Invalidate();
+                return;
+            }
+            if (zoom != null)
+            {
+                zoomTo = e.Location;
+                Invalidate();
+                return;
+            }
             var cu = Hit(e.Location) != null ? Cursors.VSplit : Cursors.Default;
             if (Cursor != cu) Cursor = cu;
         }
@@ -243,8 +289,26 @@ namespace Arction.WinForms.Charting
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            // A drag down and to the right zooms each axis onto the rectangle.
+            if (zoom is Point z && e.X > z.X && e.Y > z.Y)
+            {
+                BeginUpdate();
+                Zoom(xy.XAxes[0], z.X, e.X);
+                foreach (var a in xy.YAxes) Zoom(a, e.Y, z.Y);
+                EndUpdate();
+            }
+            if (zoom != null) Invalidate();
             drag = null;
+            grab = null;
+            zoom = null;
             Capture = false;
+        }
+
+        static void Zoom(AxisXYBase a, float from, float to)
+        {
+            a.CoordToValue(from, out double lo);
+            a.CoordToValue(to, out double hi);
+            a.SetRange(lo, hi);
         }
     }
 
@@ -300,7 +364,7 @@ namespace Arction.WinForms.Charting
         public int X, Y;
     }
 
-    public enum CoordinateSystem { AxisValues, ScreenCoordinates, RelativeCoordinatesToAxes }
+    public enum CoordinateSystem { RelativeCoordinatesToAxes }
 
     public class ChartOptions { }
 }

@@ -121,9 +121,9 @@ namespace Arction.WinForms.Charting.Views.ViewXY
 
 namespace Arction.WinForms.Charting.Annotations
 {
-    public enum AnnotationStyle { Rectangle, CircleDown }
+    public enum AnnotationStyle { CircleDown }
 
-    public enum AnnotationXYSizing { Automatic, ScreenCoordinates }
+    public enum AnnotationXYSizing { Automatic }
 
     // Text in a box at an offset from a target given in axis values.
     public class AnnotationXY
@@ -151,7 +151,7 @@ namespace Arction.WinForms.Charting.Annotations
 
 namespace Arction.WinForms.Charting.LegendBoxes
 {
-    public enum LegendBoxPositionXY { TopLeft, TopRight, Custom }
+    public enum LegendBoxPositionXY { TopLeft, Custom }
 
     public class LegendBoxXY
     {
