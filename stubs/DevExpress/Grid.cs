@@ -21,10 +21,11 @@ namespace DevExpress.XtraGrid
 
     public class GridColumnSummaryItem : GridSummaryItem
     {
-        public GridColumnSummaryItem(SummaryItemType type) { }
+        public GridColumnSummaryItem(SummaryItemType type) { SummaryType = type; }
+        public SummaryItemType SummaryType { get; }
     }
 
-    // Caption on top, then a find box, then the rows of MainView.
+    // Caption on top, then a find box, then the rows of MainView, then the footer.
     public class GridControl : UserControl, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
@@ -33,6 +34,7 @@ namespace DevExpress.XtraGrid
         internal readonly GridTable Table;
         internal readonly Label Caption = new Label { Dock = DockStyle.Top, AutoSize = false, TextAlign = ContentAlignment.MiddleCenter };
         internal readonly TextBox Find = new TextBox { Dock = DockStyle.Fill };
+        internal readonly Panel Footer = new Panel { Dock = DockStyle.Bottom, Visible = false };
 
         public GridControl()
         {
@@ -40,7 +42,10 @@ namespace DevExpress.XtraGrid
             var findPanel = new Panel { Dock = DockStyle.Top, Height = Find.PreferredHeight };
             findPanel.Controls.Add(Find);
             findPanel.Controls.Add(new Label { Text = "Find", Dock = DockStyle.Left, AutoSize = true, TextAlign = ContentAlignment.MiddleLeft });
+            Footer.Height = Find.PreferredHeight;
+            Footer.Paint += (s, e) => _view?.PaintFooter(e.Graphics);
             Controls.Add(Table);
+            Controls.Add(Footer);
             Controls.Add(findPanel);
             Controls.Add(Caption);
             Find.TextChanged += (s, e) => { if (_view != null) _view.FindFilterText = Find.Text; };
@@ -144,6 +149,8 @@ namespace DevExpress.XtraGrid
             foreach (DataGridViewColumn c in Columns)
                 if (c.Tag is GridColumn && c.Tag != View.CheckColumn) ((GridColumn)c.Tag).SetVisibleIndex(Math.Max(0, c.DisplayIndex - off));
         }
+
+        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); _grid.Footer.Invalidate(); }
 
         protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
         {
@@ -409,6 +416,18 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (IsRowSelected(rowHandle)) UnselectRow(rowHandle); else SelectRow(rowHandle);
         }
 
+        // Each column's Count summary, the rows that pass the find filter, under that column.
+        internal void PaintFooter(Graphics g)
+        {
+            var t = GridControl.Table;
+            foreach (DataGridViewColumn dc in t.Columns)
+            {
+                var r = t.GetColumnDisplayRectangle(dc.Index, false);
+                if (((GridColumn)dc.Tag).Summary.OfType<GridColumnSummaryItem>().Any(i => i.SummaryType == SummaryItemType.Count))
+                    TextRenderer.DrawText(g, RowCount.ToString(), t.Font, new Rectangle(r.X, 0, r.Width, GridControl.Footer.Height), t.ForeColor, TextFormatFlags.VerticalCenter);
+            }
+        }
+
         internal void RaiseMouseDown(MouseEventArgs e) { MouseDown?.Invoke(this, e); }
         internal void RaiseBeforeLeaveRow(RowAllowEventArgs e) { BeforeLeaveRow?.Invoke(this, e); }
 
@@ -461,6 +480,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             g.Caption.Text = ViewCaption;
             if (Appearance.ViewCaption.Options.UseFont && Appearance.ViewCaption.Font != null) g.Caption.Font = Appearance.ViewCaption.Font;
             g.Caption.Height = g.Caption.Font.Height + 8;
+            g.Footer.Visible = OptionsView.ShowFooter;
             var cols = VisibleColumns;
             if (CheckMode) cols.Insert(0, CheckColumn);
             t.Syncing = true;
