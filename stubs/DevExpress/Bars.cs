@@ -17,8 +17,8 @@ namespace DevExpress.XtraBars
         public BarItem Item { get; }
     }
 
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+    public enum BarDockStyle { Top, Bottom }
+    public enum BarCanDockStyle { Bottom }
 
     public class LinkPersistInfo
     {
@@ -185,7 +185,6 @@ namespace DevExpress.XtraBars
 
         public void AddItem(BarItem item) { LinksPersistInfo.Add(new LinkPersistInfo(item)); }
         public void ClearLinks() { LinksPersistInfo.Clear(); }
-        public override void PerformClick() { }
 
         protected override ToolStripItem NewView()
         {

@@ -21,7 +21,7 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
     }
 
-    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+    public enum SplitPanelVisibility { Both, Panel2 }
 
     // Horizontal puts the panels side by side; SplitterPosition is Panel1's size, kept within the control.
     public class SplitContainerControl : SplitContainer, ISupportInitialize
@@ -55,7 +55,6 @@ namespace DevExpress.XtraEditors
             {
                 _vis = value;
                 Panel1Collapsed = value == SplitPanelVisibility.Panel2;
-                Panel2Collapsed = value == SplitPanelVisibility.Panel1;
                 Apply();
             }
         }
@@ -205,12 +204,12 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { NoBorder = 1 }
 }
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+    public enum LookAndFeelStyle { Skin }
 
     public class UserLookAndFeel
     {

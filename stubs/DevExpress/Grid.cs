@@ -135,9 +135,6 @@ namespace DevExpress.XtraGrid
         protected override void OnKeyDown(KeyEventArgs e)
         {
             if (_grid.RaiseKey(e)) return;
-            var v = View;
-            if (v != null && v.CheckMode && e.KeyData == (Keys.Control | Keys.A)) { v.SelectAll(); e.Handled = true; return; }
-            if (v != null && v.CheckMode && e.KeyData == Keys.Space && CurrentCellAddress.Y >= 0) { v.ToggleRow(CurrentCellAddress.Y); e.Handled = true; return; }
             base.OnKeyDown(e);
         }
 
@@ -253,7 +250,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+    public enum GridMultiSelectMode { CheckBoxRowSelect = 2 }
 
     public class GridOptionsBehavior { public bool Editable { get; set; } = true; public bool ReadOnly { get; set; } }
     public class GridOptionsCustomization { public bool AllowGroup { get; set; } = true; }
@@ -366,12 +363,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_selected.Count == 0) return;
             _selected.Clear();
-            Changed(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
-        }
-
-        public void SelectAll()
-        {
-            foreach (int r in _rows) _selected.Add(r);
             Changed(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
         }
 
