@@ -360,7 +360,7 @@ namespace DataLogBrowser
     void GridParams_ProcessGridKey(object sender, KeyEventArgs e)
     {
       // Ctrl+A is swallowed so a select-all cannot happen from the key.
-      if (e.KeyData.HasFlag(Keys.A) && e.Modifiers.HasFlag(Keys.Control))
+      if ((e.KeyCode == Keys.A) && e.Modifiers.HasFlag(Keys.Control))
       {
         e.Handled = true;
       }
@@ -615,8 +615,8 @@ namespace DataLogBrowser
     }
 
     /// <summary>
-    /// The watcher handlers are unhooked and the log closed, so watcher events cannot reach a
-    /// disposed panel.
+    /// The watcher handlers are unhooked, the watchers and the timer disposed and the log closed,
+    /// so neither watcher events nor timer ticks can reach a disposed panel.
     /// </summary>
     private void DatFileBrowserPanel_Disposed(object sender, EventArgs e)
     {
@@ -626,7 +626,9 @@ namespace DataLogBrowser
         w.Created -= _fsEventCreated;
         w.Deleted -= _fsEventDeleted;
         w.Renamed -= _fsEventRenamed;
+        w.Dispose();
       }
+      m_Timer.Dispose();
       CloseLog();
     } // DatFileBrowserPanel_Disposed()
 
@@ -2086,12 +2088,18 @@ namespace DataLogBrowser
         }
       };
 
-      if (p.Start())
+      try
       {
-        p.WaitForExit(10 * 60 * 1000); // wait 10 min.
-        // _ConverterResult keeps its earlier value if the process fails to start. ExitCode throws
-        // if the process is still running after the wait.
-        _ConverterResult = p.ExitCode;
+        if (p.Start())
+        {
+          // wait 10 min. A converter still running after the wait counts as failed (-1).
+          _ConverterResult = p.WaitForExit(10 * 60 * 1000) ? p.ExitCode : -1;
+        }
+      }
+      catch (Win32Exception)
+      {
+        // bbviewer.exe could not be started.
+        _ConverterResult = -1;
       }
     } // BlackboxConvertThread()
     #endregion // OnBlackboxConvert()
@@ -2794,13 +2802,14 @@ namespace DataLogBrowser
 
         if (bDelta)
         {
+          // Both cursors must solve for a difference to be shown.
           if (bAccurate)
           {
-            bRetval = SolveValueAccurate(pls, cursorRef.ValueAtXAxis, out dValueRef);
+            bRetval &= SolveValueAccurate(pls, cursorRef.ValueAtXAxis, out dValueRef);
           }
           else
           {
-            bRetval = SolveValueCoarse(pls, cursorRef.ValueAtXAxis, out dValueRef);
+            bRetval &= SolveValueCoarse(pls, cursorRef.ValueAtXAxis, out dValueRef);
           }
         }
 
@@ -3110,11 +3119,11 @@ namespace DataLogBrowser
       gridCol.HeaderText = sHeaderText;
       gridCol.DefaultCellStyle.Format = sFormatString;
 
-      // The virtual grid gets its row count from the first column added. Later columns share that
-      // count.
+      // The virtual grid gets its row count from the first column added: the rows read into
+      // _aTimestamps, which are thinned like every column. Later columns share that count.
       if (dataGridView1.Columns.Count == 1)
       {
-        dataGridView1.RowCount = m_nDataRows;
+        dataGridView1.RowCount = (null != _aTimestamps) ? _aTimestamps.Length : 0;
       }
     } // AddGridColumn()
     #endregion // AddGridColumn()
@@ -3362,9 +3371,8 @@ namespace DataLogBrowser
         _mapParamToSettings[sParamRemove].yaxis_param = null;
         for (int i = 0; i < lseries.Count; i++)
         {
-          // The series on the axis are cast to PointLineSeries, so this path expects a time X
-          // axis.
-          PointLineSeriesBase pls = (PointLineSeries)lseries[i];
+          // PointLineSeries with a time X axis, FreeformPointLineSeries with a param on X.
+          PointLineSeriesBase pls = (PointLineSeriesBase)lseries[i];
 
           ParamSettings ps = _mapParamToSettings[pls.Title.Text];
           if (plsRemove == pls)
@@ -3500,8 +3508,16 @@ namespace DataLogBrowser
           }
         };
 
-        if (!proc.Start())
+        try
         {
+          if (!proc.Start())
+          {
+            return;
+          }
+        }
+        catch (Win32Exception)
+        {
+          // Mdf2Dat.exe could not be started.
           return;
         }
         if (!proc.WaitForExit(10 * 60 * 1000)) // wait 10 min. mdf4 conversion might take a min or so
@@ -3544,9 +3560,8 @@ namespace DataLogBrowser
 
         if (-1 != iTrigerVarParamRow)
         {
-          // iTrigerVarParamRow is a visible grid row, but GetParamDataCol takes a data-table
-          // index. These match only while the grid is unsorted and unfiltered.
-          int iTrigerParamDataCol = GetParamDataCol(iTrigerVarParamRow);
+          // iTrigerVarParamRow is a visible grid row, and GetParamDataCol takes a data-table index.
+          int iTrigerParamDataCol = GetParamDataCol(gridViewParams.GetDataSourceRowIndex(iTrigerVarParamRow));
           if (-1 != iTrigerParamDataCol)
           {
             int iRetOpen = ConsoleNativeUtil.DataLog_ColumnOpen(_hDatFile, iTrigerParamDataCol);
@@ -3643,7 +3658,9 @@ namespace DataLogBrowser
         }
 
         sVal = sb.ToString();
-        if (sVal.Length > 0)
+        // After the first value, an empty value keeps its row (0, or the timestamp before it), so
+        // later values stay on their own rows.
+        if ((sVal.Length > 0) || (iMember > 0))
         {
           dVal = 0;
           if (0 == iMember)
@@ -3682,10 +3699,10 @@ namespace DataLogBrowser
 
               if (-1 != iFormatDecimalIndex)
               {
-                // The decimal count is the distance from the '.' to the end of the string or to
-                // the exponent. Example: "12.340" gives 6 - 2 = 4, so the format is "F4"; "1.5e3"
-                // gives 3 - 1 = 2, so "F2".
-                iDecPlaces = iFormatDecimalIndexExp - iFormatDecimalIndex;
+                // The decimal count is the number of digits after the '.', up to the end of the
+                // string or to the exponent. Example: "12.340" gives 6 - 2 - 1 = 3, so the format
+                // is "F3"; "1.5e3" gives 3 - 1 - 1 = 1, so "F1".
+                iDecPlaces = iFormatDecimalIndexExp - iFormatDecimalIndex - 1;
               }
               
               typeData = typeof(double);
@@ -3729,7 +3746,7 @@ namespace DataLogBrowser
       if (null != aValues)
       {
         // The arrays are sized from the computed row count, but reading can end early, for example
-        // on empty values or a short file. Only aValues is trimmed to the number actually read, so
+        // on a short file. Only aValues is trimmed to the number actually read, so
         // aValueStrings can keep null entries at its end.
         if (iMaxRows != iMember)
         {
@@ -3990,7 +4007,7 @@ namespace DataLogBrowser
               StreamWriter.WriteLine(sb.ToString());
               i++;
             }
-
+            ConsoleNativeUtil.DataLog_Unload(ho);
           }
 
         }

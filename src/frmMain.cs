@@ -156,6 +156,7 @@ namespace DataLogBrowser
             // Join waits for the mail thread to see the stop event; it relies on Init having
             // started the thread, which it does on every path that reaches Application.Run.
             _MailslotThread.Join();
+            base.OnFormClosing(e);
         }
 
         public bool Init()

@@ -27,13 +27,14 @@ namespace DataLogBrowser.Tests
                 Assert.Equal(32, app.Params.SelectedRowsCount);
                 Assert.Equal(32, app.Chart.ViewXY.PointLineSeries.Count);
 
-                // What ticking reads, without a table of a million rows, which Mono's grid is slow to free.
+                // The table holds the thinned rows, no more.
                 app.Open(sLong);
-                object[] args = { "N", 5, "", null, null };
-                TestApp.Call(app.Panel, "LoadColumnData", args);
-                double[] aValues = (double[])args[4];
-                Assert.Equal(500001, aValues.Length);
-                Assert.Equal(new double[] { 0, 2, 4 }, aValues.Take(3).ToArray());
+                app.Tick("N");
+                PointLineSeries pls = app.Chart.ViewXY.PointLineSeries.Single();
+                Assert.Equal(500001, pls.PointCount);
+                Assert.Equal(new double[] { 0, 2, 4 }, pls.GetYValues().Take(3).ToArray());
+                Assert.Equal(500001, app.Table.RowCount);
+                app.Tick("N", false); // Mono's grid is slow to free a table of that many rows.
                 File.Delete(sLong);
             }
         }
@@ -57,6 +58,13 @@ namespace DataLogBrowser.Tests
                 List<string> dialogs = app.Dialogs(() => TestApp.Call(app.Panel, "treeViewDataDir_AfterSelect", null, new TreeViewEventArgs(tnLogsetup)));
                 Assert.Contains(dialogs, d => d.Contains(String.Format(Properties.Resources.UNABLE_OPEN_FILE, "logsetup.dat")));
                 Assert.Equal(sGood, app.Panel.CurrentFileInfo.fi.FullName);
+
+                // An .mf4 file while the converter is missing, on the test's thread: the test host
+                // lives on after an exception on the loading thread, which would end the program.
+                string sConverter = Path.Combine(TestApp.BinDir, "Mdf2Dat.exe");
+                File.Move(sConverter, sConverter + ".gone");
+                try { TestApp.Call(app.Panel, "OpenThread", app.Write("run.mf4", TestApp.Sample)); }
+                finally { File.Move(sConverter + ".gone", sConverter); }
             }
         }
 
@@ -92,6 +100,16 @@ namespace DataLogBrowser.Tests
                 menu.LinksPersistInfo[0].Item.PerformClick();
                 Assert.Equal(3, app.Chart.ViewXY.YAxes.Count);
                 Assert.Equal(new[] { "rpm", "Nm", "rpm" }, app.Chart.ViewXY.PointLineSeries.Select(s => app.Chart.ViewXY.YAxes[s.AssignYAxisIndex].Title.Text).ToArray());
+
+                // With Torque on the X axis, Speed leaves the axis that it shares with Speed2.
+                app.ColumnMenu("Speed2");
+                menu.LinksPersistInfo[0].Item.PerformClick();
+                Assert.Equal(2, app.Chart.ViewXY.YAxes.Count);
+                app.ColumnMenu("Torque");
+                app.Click(app.Panel, "menuCheckAxisX");
+                app.Tick("Speed", false);
+                Assert.Equal("Speed2", app.Chart.ViewXY.FreeformPointLineSeries.Single().Title.Text);
+                Assert.Single(app.Chart.ViewXY.YAxes);
             }
         }
 
@@ -115,7 +133,8 @@ namespace DataLogBrowser.Tests
         {
             using (var app = new TestApp())
             {
-                string sPath = app.Write("run.dat", TestApp.Sample);
+                // Torque is empty in row 2.
+                string sPath = app.Write("run.dat", TestApp.Sample.Replace("DATA\t1520\t12.7", "DATA\t1520\t"));
                 string sOut = Path.Combine(app.DataDir, "export.dat");
                 app.Start();
                 app.Open(sPath);
@@ -127,6 +146,8 @@ namespace DataLogBrowser.Tests
                 Assert.Equal(10, app.Panel.CurrentFileInfo.nRows);
                 Assert.Equal(new[] { "Torque", "Speed2" }, app.Table.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray());
                 Assert.Equal(new[] { 1500.0, 1530, 1560 }, app.Chart.ViewXY.PointLineSeries[1].GetYValues().Take(3).ToArray());
+                Assert.Contains("1\t2026/03/01 10:00:00.2000\tLog\tT\tDATA\t\t1560", File.ReadAllLines(sOut));
+                Assert.Equal(12.8, app.Chart.ViewXY.PointLineSeries[0].Points[3].Y, 6);
             }
         }
 
