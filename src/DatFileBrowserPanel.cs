@@ -468,8 +468,8 @@ namespace DataLogBrowser
           }
           // - add sub items according to units (plus additional item for separate axis)
           string sUnits = GetParamUnits(iParam);
-          var pt = _mapParamToSettings[plsTarget.Title.Text];
-          string sAxisParam = (pt != null) ? pt.yaxis_param : null;
+          var ps = _mapParamToSettings[plsTarget.Title.Text];
+          string sAxisParam = (ps != null) ? ps.yaxis_param : null;
           int nFoundUnitsMatch = 0;
           if (plsTarget != null)
           {
@@ -1216,11 +1216,11 @@ namespace DataLogBrowser
     /// </summary>
     private void UpdateTrackerPosition(double dVidTime)
     {
-      double fDuration = m_Player.GetDuration();
+      double dDuration = m_Player.GetDuration();
       int iMin = zoomTrackBarVideo.Properties.Minimum;
       int iMax = zoomTrackBarVideo.Properties.Maximum;
       int iRange = iMax - iMin;
-      int iVal = (int)((iRange) * dVidTime / fDuration + iMin);
+      int iVal = (int)((iRange) * dVidTime / dDuration + iMin);
       zoomTrackBarVideo.Value = iVal;
     }
 
@@ -1310,9 +1310,9 @@ namespace DataLogBrowser
       {
         if (IsVideoPlaying)
         {
-          double fPos = m_Player.GetPosition();
-          UpdateTrackerPosition(fPos);
-          UpdateChartCursorPosition(fPos);
+          double dPos = m_Player.GetPosition();
+          UpdateTrackerPosition(dPos);
+          UpdateChartCursorPosition(dPos);
           // When playback ends by itself, the button is reset. Its CheckedChanged then pauses and
           // restores the cursor.
           if (!m_Player.IsPlaying)
@@ -1392,11 +1392,11 @@ namespace DataLogBrowser
       if (_bMouseDownTracker)
       {
         double duration = m_Player.GetDuration();
-        int var = zoomTrackBarVideo.Value;
+        int iValue = zoomTrackBarVideo.Value;
         int iRange = zoomTrackBarVideo.Properties.Maximum - zoomTrackBarVideo.Properties.Minimum;
         // Track value to seconds. Example: value 750 with range 0..3000 on a 120 s video gives 30
         // s.
-        double dSeconds = (var - zoomTrackBarVideo.Properties.Minimum) * duration / iRange;
+        double dSeconds = (iValue - zoomTrackBarVideo.Properties.Minimum) * duration / iRange;
         SetPosition(dSeconds);
         UpdateChartCursorPosition(dSeconds);
         ShowCurrentRow();
@@ -1910,8 +1910,8 @@ namespace DataLogBrowser
         tnThisDir = tnDirParent.Nodes.Add(sDirPath, sTitle, 1, 1);
       }
 
-      MyDirectoryInfo aMyDirectoryInfo = new MyDirectoryInfo(sDirPath);
-      tnThisDir.Tag = aMyDirectoryInfo;
+      MyDirectoryInfo diThisDir = new MyDirectoryInfo(sDirPath);
+      tnThisDir.Tag = diThisDir;
 
       if (bRecursive) 
       {
@@ -1920,7 +1920,7 @@ namespace DataLogBrowser
           AddDirToTree(dir, tnThisDir, true);
         }
 
-        foreach (string sFilePath in aMyDirectoryInfo.EnumerateFiles())
+        foreach (string sFilePath in diThisDir.EnumerateFiles())
         {
           AddFileToTree(sFilePath, tnThisDir);
         }
@@ -1948,14 +1948,14 @@ namespace DataLogBrowser
       bool bResult = ConsoleNativeUtil.DataLog_TimeStampFromString(sValue, ref seconds, ref x100uS);
       if (bResult)
       {
-        DateTime aDateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        aDateTime += new System.TimeSpan(0, 0, 0, (int)seconds, 0);
+        DateTime dtUtc = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        dtUtc += new System.TimeSpan(0, 0, 0, (int)seconds, 0);
 
         // Each 100 µs unit is 1,000 ticks of 100 ns.
         uint uTicks = x100uS * 1000;
-        aDateTime = aDateTime.AddTicks(uTicks);
+        dtUtc = dtUtc.AddTicks(uTicks);
 
-        dtValue = aDateTime.ToLocalTime();
+        dtValue = dtUtc.ToLocalTime();
       }
       return bResult;
     } // ParseDateTimeString()
@@ -2263,8 +2263,8 @@ namespace DataLogBrowser
     private void menuShowPoints_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
       DevExpress.XtraBars.BarCheckItem item = e.Item as DevExpress.XtraBars.BarCheckItem;
-      int iParamX = (int)this.dataGridView1.Columns[_colTarget].Tag;
-      PointLineSeriesBase plsTarget = GetSeries(iParamX);
+      int iParamTarget = (int)this.dataGridView1.Columns[_colTarget].Tag;
+      PointLineSeriesBase plsTarget = GetSeries(iParamTarget);
       plsTarget.PointsVisible = item.Checked;
       plsTarget.PointStyle.Color1 = plsTarget.LineStyle.Color;
     }
@@ -2609,8 +2609,8 @@ namespace DataLogBrowser
               // The title...
               pls.Title.Text = sParamTargetTitle;
 
-              AxisY aAxis = chartData.ViewXY.YAxes[pls.AssignYAxisIndex];
-              aAxis.Title.Text = aAxis.Units.Text = GetParamUnits(iParamX);
+              AxisY axisY = chartData.ViewXY.YAxes[pls.AssignYAxisIndex];
+              axisY.Title.Text = axisY.Units.Text = GetParamUnits(iParamX);
             }
           }
           _aValuesX = newXData;
@@ -2662,14 +2662,14 @@ namespace DataLogBrowser
     private void menuParamColor_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
       ColorDialog cd = new ColorDialog();
-      int iParamX = (int)this.dataGridView1.Columns[_colTarget].Tag;
-      PointLineSeriesBase pls = GetSeries(iParamX);
+      int iParamTarget = (int)this.dataGridView1.Columns[_colTarget].Tag;
+      PointLineSeriesBase pls = GetSeries(iParamTarget);
       cd.Color = pls.LineStyle.Color;
       if (DialogResult.OK == cd.ShowDialog())
       {
         pls.PointStyle.Color1 = pls.LineStyle.Color = cd.Color;
 
-        string sParamTitle = GetParamName(iParamX);
+        string sParamTitle = GetParamName(iParamTarget);
         _mapParamToSettings[sParamTitle].color = cd.Color;
       }
     }
@@ -3445,15 +3445,15 @@ namespace DataLogBrowser
         // NOW, reset the cursors... The logic of clearning everything and refreshing
         // will fix up the cursors so they're in a sane place and can be used.
         bool bCursorX = this.menuShowCursorX.Checked;
-        bool bCursorY = this.menuShowCursorRefX.Checked;
-        if (bCursorX || bCursorY)
+        bool bCursorRefX = this.menuShowCursorRefX.Checked;
+        if (bCursorX || bCursorRefX)
         {
           this.menuShowCursorX.Checked = this.menuShowCursorRefX.Checked = false;
           
           if (this.chartData.ViewXY.GetAll2DSeries().Count > 0)
           {
             this.menuShowCursorX.Checked = bCursorX;
-            this.menuShowCursorRefX.Checked = bCursorY;
+            this.menuShowCursorRefX.Checked = bCursorRefX;
           }
         }
 
@@ -3530,13 +3530,13 @@ namespace DataLogBrowser
 
     private void ReadStartTime()
     {
-      string _sTriggerChanName;
+      string sTriggerChanName;
 
       Dictionary<string, string> dictHeaders = gridHeader.DataSource as Dictionary<string, string>;
 
-      if (!dictHeaders.TryGetValue("VideoTriggerChan", out _sTriggerChanName))
+      if (!dictHeaders.TryGetValue("VideoTriggerChan", out sTriggerChanName))
       {
-        _sTriggerChanName = INI.Read("VideoTriggerChan", "", "");
+        sTriggerChanName = INI.Read("VideoTriggerChan", "", "");
       }
 
       StringBuilder sb = new StringBuilder(RDB.RDBGetMaxStrLength() + 1);
@@ -3544,27 +3544,27 @@ namespace DataLogBrowser
       int iRowOffset = 0;
       double dVal = 0;
 
-      if (!String.IsNullOrEmpty(_sTriggerChanName))
+      if (!String.IsNullOrEmpty(sTriggerChanName))
       {
-        int iTrigerVarParamRow = -1;
+        int iTriggerParamRow = -1;
         // Find a param with this name
-        for (int iRow = 0; iRow < gridViewParams.RowCount && -1 == iTrigerVarParamRow; iRow++)
+        for (int iRow = 0; iRow < gridViewParams.RowCount && -1 == iTriggerParamRow; iRow++)
         {
           string sParamName = GetParamName(gridViewParams.GetDataSourceRowIndex(iRow));
           
-          if (String.Compare(sParamName, _sTriggerChanName, true) == 0)
+          if (String.Compare(sParamName, sTriggerChanName, true) == 0)
           {
-            iTrigerVarParamRow = iRow;
+            iTriggerParamRow = iRow;
           }
         }
 
-        if (-1 != iTrigerVarParamRow)
+        if (-1 != iTriggerParamRow)
         {
-          // iTrigerVarParamRow is a visible grid row, and GetParamDataCol takes a data-table index.
-          int iTrigerParamDataCol = GetParamDataCol(gridViewParams.GetDataSourceRowIndex(iTrigerVarParamRow));
-          if (-1 != iTrigerParamDataCol)
+          // iTriggerParamRow is a visible grid row, and GetParamDataCol takes a data-table index.
+          int iTriggerParamDataCol = GetParamDataCol(gridViewParams.GetDataSourceRowIndex(iTriggerParamRow));
+          if (-1 != iTriggerParamDataCol)
           {
-            int iRetOpen = ConsoleNativeUtil.DataLog_ColumnOpen(_hDatFile, iTrigerParamDataCol);
+            int iRetOpen = ConsoleNativeUtil.DataLog_ColumnOpen(_hDatFile, iTriggerParamDataCol);
             if (0 == iRetOpen)
             {
               int iRetRead = 0;
@@ -4147,8 +4147,8 @@ namespace DataLogBrowser
     private void menuShowLines_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e) 
     {
       DevExpress.XtraBars.BarCheckItem item = e.Item as DevExpress.XtraBars.BarCheckItem;
-      int iParamX = (int)this.dataGridView1.Columns[_colTarget].Tag;
-      PointLineSeriesBase plsTarget = GetSeries(iParamX);
+      int iParamTarget = (int)this.dataGridView1.Columns[_colTarget].Tag;
+      PointLineSeriesBase plsTarget = GetSeries(iParamTarget);
       plsTarget.LineVisible = item.Checked;
     }
     #endregion // menuShowLines_ItemClick()
