@@ -3916,16 +3916,15 @@ namespace DataLogBrowser
     {
       try
       {
-        using (StreamWriter StreamWriter = new StreamWriter(dataFilePath, false, Encoding.Default))
+        using (StreamWriter sw = new StreamWriter(dataFilePath, false, Encoding.Default))
         {
 
           //Headers, already copied
           foreach(string item in lHeaders)
           {
-            StreamWriter.WriteLine(item);
+            sw.WriteLine(item);
           }
 
-          DataTable DataTable = (DataTable)gridParams.DataSource;
           //Checked parms
           StringBuilder sb = new StringBuilder("1\t\t\t" + "\t" + "PARAMS");
           foreach (DataGridViewTextBoxColumn column in dataGridView1.Columns)
@@ -3935,7 +3934,7 @@ namespace DataLogBrowser
               sb.Append("\t" + column.Name);
             }
           } 
-          StreamWriter.WriteLine(sb.ToString());
+          sw.WriteLine(sb.ToString());
 
           //Checked units
           sb = new StringBuilder("1\t\t\t" + "\t" + "UNITS");
@@ -3947,67 +3946,63 @@ namespace DataLogBrowser
               sb.Append("\t" + GetParamUnits(i));
             }         
           }
-          StreamWriter.WriteLine(sb.ToString());
+          sw.WriteLine(sb.ToString());
 
           // Loop through to add only the checked values
-          IntPtr ho = ConsoleNativeUtil.DataLog_Load(_sDatFilePath, true, "", "");
+          IntPtr hExport = ConsoleNativeUtil.DataLog_Load(_sDatFilePath, true, "", "");
           int iRows = 0, iCols = 0;
-          if (ConsoleNativeUtil.DataLog_GetInfo(ho, ref iRows, ref iCols) != 0)
+          if (ConsoleNativeUtil.DataLog_GetInfo(hExport, ref iRows, ref iCols) != 0)
           {
-            ConsoleNativeUtil.DataLog_Unload(ho);
-            ho = IntPtr.Zero;
+            ConsoleNativeUtil.DataLog_Unload(hExport);
+            hExport = IntPtr.Zero;
           }
 
-          if (ho != IntPtr.Zero)
+          if (hExport != IntPtr.Zero)
           {
             //Set the head array with data
-            List<double[]> lDats = new List<double[]>();
             List<string[]> lStrDats = new List<string[]>();
-            List<string> lUnits = new List<string>();
-            double[] dTmp = null;
-            string[] strTmp = null;
-            string tmpUnits = "";
+            double[] aValues = null;
+            string[] aValueStrings = null;
+            string sFormatString = "";
             foreach (DataGridViewTextBoxColumn column in dataGridView1.Columns)
             {
-              dTmp = null;
-              strTmp = null;
-              tmpUnits = "";
+              aValues = null;
+              aValueStrings = null;
+              sFormatString = "";
               string sCurName = column.Name;
               if (!sCurName.Equals(TimestampChannelName, StringComparison.CurrentCultureIgnoreCase)) // Skip the timestamp but we get from original
               {
                 Type type;
-                LoadColumnData(ho, sCurName, false, iRows, false, ref tmpUnits, out type, out dTmp, out strTmp);
-                if (dTmp != null)
+                LoadColumnData(hExport, sCurName, false, iRows, false, ref sFormatString, out type, out aValues, out aValueStrings);
+                if (aValues != null)
                 {
-                  lDats.Add(dTmp);
-                  lStrDats.Add(strTmp);
-                  lUnits.Add(tmpUnits);
+                  lStrDats.Add(aValueStrings);
                 }
               }
             }
 
             //Do the timestamp 
-            LoadColumnData(ho, TimestampChannelName, false, iRows, false, ref tmpUnits, out Type typeTime, out dTmp, out strTmp);
+            LoadColumnData(hExport, TimestampChannelName, false, iRows, false, ref sFormatString, out Type typeTime, out aValues, out aValueStrings);
             int i = 0;
 
-            foreach (string timestamp in strTmp)
+            foreach (string timestamp in aValueStrings)
             {
               //foreach column, check for the [i] value
               sb = new StringBuilder("1\t" + timestamp + "\tLog\tT\tDATA");
               foreach (string[] item in lStrDats)
               {
-                string sTmpVal = "";
+                string sVal = "";
                 // Columns shorter than the timestamp column are padded with empty cells.
                 if (i < item.Length)
                 {
-                  sTmpVal = item[i];
+                  sVal = item[i];
                 }
-                sb.Append("\t" + sTmpVal);
+                sb.Append("\t" + sVal);
               }
-              StreamWriter.WriteLine(sb.ToString());
+              sw.WriteLine(sb.ToString());
               i++;
             }
-            ConsoleNativeUtil.DataLog_Unload(ho);
+            ConsoleNativeUtil.DataLog_Unload(hExport);
           }
 
         }
