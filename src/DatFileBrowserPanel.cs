@@ -307,7 +307,7 @@ namespace DataLogBrowser
     /// </summary>
     void btnSort_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
-      if (e.Item as DevExpress.XtraBars.BarCheckItem == btnSortByName)
+      if (e.Item == btnSortByName)
       {
         _Sort.ByLastWrite = false;
       }
@@ -348,8 +348,7 @@ namespace DataLogBrowser
         {
           double dValue = _aTimestamps[e.RowIndex];
           TimeSpan tsOffset = chartData.ViewXY.XAxes[0].AxisValueToDateTime(dValue) - m_dtVideoStart;
-          // Ticks to seconds: 10,000,000 ticks is 1 s.
-          double dVideoPos = tsOffset.Ticks / 10000000.0;
+          double dVideoPos = (double)tsOffset.Ticks / TimeSpan.TicksPerSecond;
 
           UpdateTrackerPosition(dVideoPos);
           m_Player.SetPosition(dVideoPos);
@@ -1255,7 +1254,7 @@ namespace DataLogBrowser
       chartData.BeginUpdate();
 
       // Update the X cursor
-      long lTicks = (long)(dVidTime * 10000000);
+      long lTicks = (long)(dVidTime * TimeSpan.TicksPerSecond);
       TimeSpan ts = new TimeSpan(lTicks);
       DateTime dtCursor = m_dtVideoStart + ts;
       double dValueAxisX = chartData.ViewXY.XAxes[0].DateTimeToAxisValue(dtCursor);
@@ -2055,7 +2054,7 @@ namespace DataLogBrowser
     } // OpenLogProgress()
     #endregion // OpenLogProgress()
 
-    #region OnBlackboxConvert()
+    #region BlackboxConvertThread()
     internal String BlackBoxFilePathBinary
     {
       get
@@ -2102,7 +2101,7 @@ namespace DataLogBrowser
         _ConverterResult = -1;
       }
     } // BlackboxConvertThread()
-    #endregion // OnBlackboxConvert()
+    #endregion // BlackboxConvertThread()
 
     #region OnBlackboxConvert()
     /// <summary>
@@ -2209,8 +2208,6 @@ namespace DataLogBrowser
     /// </summary>
     private bool SolveValueAccurate(PointLineSeries series, double xValue, out double yValue)
     {
-      AxisY axisY = chartData.ViewXY.YAxes[series.AssignYAxisIndex];
-
       yValue = 0;
       var r = series.SolveYValueAtXValue(xValue);
       if (LineSeriesSolveStatus.OK == r.SolveStatus)
@@ -2813,7 +2810,6 @@ namespace DataLogBrowser
           }
         }
 
-        AxisY axisY = chartData.ViewXY.YAxes[pls.AssignYAxisIndex];
         int iParam = (int)pls.Tag;
 
         string sSeriesName = GetParamName(iParam);
