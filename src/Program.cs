@@ -25,7 +25,7 @@ namespace DataLogBrowser
             // so the minidumper below can catch them.
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
 
-            ConsoleNativeUtil.MiniDumper2_Init(System.Windows.Forms.Application.ExecutablePath, false,
+            ConsoleNativeUtil.MiniDumper2_Init(Application.ExecutablePath, false,
                 ConsoleNativeUtil.MINIDUMP_TYPE.MiniDumpNormal);
 
             Application.EnableVisualStyles();

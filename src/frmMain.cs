@@ -104,7 +104,7 @@ namespace DataLogBrowser
                     XmlNode node = doc.SelectSingleNode(@"/DataLogBrowser/DatFileBrowserPanel");
                     _browser.ReadWrite(true, node);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     MessageBox.Show(String.Format("Failed to load settings from {0}", sFilePath));
                     bRet = false;
@@ -121,19 +121,19 @@ namespace DataLogBrowser
             XmlDocument doc = new XmlDocument();
 
             XmlElement nodeRoot = doc.CreateElement("DataLogBrowser");
-            XmlNode nodeX = doc.AppendChild(nodeRoot);
+            doc.AppendChild(nodeRoot);
 
-            XmlNode x = Xml.SaveFormBounds(this, doc);
-            nodeX.AppendChild(x);
+            XmlNode nodePosition = Xml.SaveFormBounds(this, doc);
+            nodeRoot.AppendChild(nodePosition);
 
             XmlElement nodeBrowser = doc.CreateElement("DatFileBrowserPanel");
-            XmlNode node = nodeX.AppendChild(nodeBrowser);
+            nodeRoot.AppendChild(nodeBrowser);
             try
             {
-                _browser.ReadWrite(false, node);
+                _browser.ReadWrite(false, nodeBrowser);
                 doc.Save(sFilePath);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageBox.Show(String.Format("Failed to save settings to {0}", sFilePath));
                 return false;
@@ -205,7 +205,7 @@ namespace DataLogBrowser
                                 // the handle is being destroyed, so that case is swallowed.
                                 this.BeginInvoke(new Action(this.Close));
                             }
-                            catch (InvalidOperationException ex2)
+                            catch (InvalidOperationException)
                             {
                             }
                         }
@@ -216,7 +216,7 @@ namespace DataLogBrowser
                             {
                                 this.BeginInvoke(new Action(this.EnsureVisible));
                             }
-                            catch (InvalidOperationException ex2)
+                            catch (InvalidOperationException)
                             {
                             }
                         }
@@ -239,7 +239,6 @@ namespace DataLogBrowser
             if (formPropertyManager == null || formPropertyManager.IsDisposed)
             {
                 formPropertyManager = new XtraForm();
-                Console.Shared.PropertyManager mgr = new Console.Shared.PropertyManager(null);
 
                 formPropertyManager.LookAndFeel.UseDefaultLookAndFeel = false;
                 formPropertyManager.LookAndFeel.Style = DevExpress.LookAndFeel.LookAndFeelStyle.Skin;
@@ -255,7 +254,7 @@ namespace DataLogBrowser
                 pt.Offset(50, 50);
                 formPropertyManager.Bounds = new System.Drawing.Rectangle(pt, new System.Drawing.Size(720, 480));
 
-                mgr = new Console.Shared.PropertyManager(null);
+                Console.Shared.PropertyManager mgr = new Console.Shared.PropertyManager(null);
                 mgr.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
                 formPropertyManager.Controls.Add(mgr);
                 mgr.Bounds = formPropertyManager.ClientRectangle;
