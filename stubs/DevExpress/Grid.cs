@@ -494,6 +494,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     t.Columns.Add(dc);
                 }
             }
+            if (_rows.Count < t.RowCount) t.RowCount = 0;
             t.RowCount = t.Columns.Count == 0 ? 0 : _rows.Count;
             foreach (DataGridViewColumn dc in t.Columns)
             {
